@@ -122,8 +122,8 @@ public class JoshScript : MonoBehaviour
         rb2D.velocity = new Vector2(inputVector.x * speed, rb2D.velocity.y);
         #endregion
         #region Saltar
-        // A grounded press refills air jumps and starts a jump that does not spend one.
-        if (Input.GetKey(up) && IsGrounded() == true)
+        // A grounded press after the delay refills air jumps and starts a jump that does not spend one.
+        if (Input.GetKey(up) && IsGrounded() == true && canjump == true)
         {
             tempJumps = doubleJumps;
             canjump = false;

@@ -139,6 +139,13 @@ public class GameTests
         for (int i = 1; i < jumps.Count; i++)
             Assert.True(jumps[i] - jumps[i - 1] >= 0.4f);
         Assert.Equal(2, player.GetComponent<JoshScript>().doubleJumps);
+
+        // Still in reach of the ground for a few steps after the jump: the held key spends no two air jumps at once.
+        Engine.Load("Game");
+        var josh = Find("Player1").GetComponent<JoshScript>();
+        (josh.extraHeight, josh.doubleJumps) = (0.5f, 2);
+        Do("run 1");
+        Assert.True(josh.GetComponent<Rigidbody2D>().velocity.y > 5f);
     }
 
     [Fact]
