@@ -67,8 +67,7 @@ public class PlataformSpawner : MonoBehaviour
             // The int overload excludes 20, so 1..19 wins 19 of 40 outcomes, just under half.
             if (Random.Range(-20, 20) > 0)
             {
-                // The int Range overload already returns an index below PowerUps.Length.
-                Instantiate(PowerUps[Mathf.FloorToInt(Random.Range(0, PowerUps.Length))], PowerUpPosicion, new Quaternion(0, 0, 0, 0));
+                Instantiate(PowerUps[Random.Range(0, PowerUps.Length)], PowerUpPosicion, new Quaternion(0, 0, 0, 0));
             }
             #endregion
         }

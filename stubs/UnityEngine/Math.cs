@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: vectors, layer masks and random numbers.
-using System;
 using System.Globalization;
 
 namespace UnityEngine;
@@ -40,11 +39,6 @@ public struct LayerMask
     public int value;
     public static implicit operator int(LayerMask mask) => mask.value;
     public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-}
-
-public static class Mathf
-{
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
 }
 
 public static class Random
