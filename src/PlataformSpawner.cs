@@ -25,7 +25,7 @@ public class PlataformSpawner : MonoBehaviour
     int randomPlatform;     // Random Plataformas Diferentes
 
     #region Side
-    float temp;         // Guardar posicion X
+    float firstPlatformX;   // Guardar posicion X
     #endregion
     #region Start
     void Start()
@@ -41,23 +41,23 @@ public class PlataformSpawner : MonoBehaviour
             waitTime = Random.Range(1.5f, 2f);  // Espera Random
             yield return new WaitForSeconds(waitTime);
 
-            // First platform anywhere in [-5.5, 5.5]; temp keeps it for placing the second.
+            // First platform anywhere in [-5.5, 5.5]; firstPlatformX keeps it for placing the second.
             PlatformPosicion.x = Random.Range(-5.5f, 5.5f);     // Posicion X
             randomPlatform = Random.Range(0, Plataforms.Length);    // Plataforma aleatoria
 
             Instantiate(Plataforms[randomPlatform], PlatformPosicion, new Quaternion(0, 0, 0, 0));      // Instanciacion
-            temp = PlatformPosicion.x;          // Copia Utilizada para el segundo spawn
+            firstPlatformX = PlatformPosicion.x;          // Copia Utilizada para el segundo spawn
 
             #region Lado?
             randomPlatform = Random.Range(0, Plataforms.Length);
-            // The second platform goes on the wider side, shifted 5.5 from the first; e.g. temp =
-            // -2 gives x in [3.5, 5.5], and temp = 2 gives [-5.5, -3.5].
-            if (5.5f - temp > 5.5f + temp)
+            // The second platform goes on the wider side, shifted 5.5 from the first; e.g.
+            // firstPlatformX = -2 gives x in [3.5, 5.5], and firstPlatformX = 2 gives [-5.5, -3.5].
+            if (5.5f - firstPlatformX > 5.5f + firstPlatformX)
             {
-                PlatformPosicion.x = Random.Range(temp + 5.5f, 5.5f);
+                PlatformPosicion.x = Random.Range(firstPlatformX + 5.5f, 5.5f);
 
             }
-            else PlatformPosicion.x = Random.Range(-5.5f, temp - 5.5f);
+            else PlatformPosicion.x = Random.Range(-5.5f, firstPlatformX - 5.5f);
             #endregion
             #region Powers
             // The power-up shares the second platform's x and sits one unit higher (y 8 against
