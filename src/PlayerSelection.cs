@@ -27,7 +27,7 @@ public class PlayerSelection : MonoBehaviour
     public GameObject anim;
 
     int colour;                          // COmprobar cual color es.
-    int animatium;                       // Comprobar cual animatium
+    int animationIndex;                  // Comprobar cual animationIndex
     #endregion
     #region PlayerPrefs
     public string PlayerPrefAnimation;   // Cambiar Animaciones
@@ -68,21 +68,21 @@ public class PlayerSelection : MonoBehaviour
     /// </summary>
     public void PlusAnim()              // Adelante Animation
     {
-        if(animatium == animations.Length-1)
+        if(animationIndex == animations.Length-1)
         {
-            animatium = 0;
+            animationIndex = 0;
         }else
-            animatium += 1;
+            animationIndex += 1;
 
         Set();
     }
     public void NegativeAnim()          // Atras Animation
     {
-        if(animatium == 0)
+        if(animationIndex == 0)
         {
-            animatium = animations.Length-1;
+            animationIndex = animations.Length-1;
         }else
-            animatium -= 1;
+            animationIndex -= 1;
 
         Set();
     }
@@ -93,19 +93,19 @@ public class PlayerSelection : MonoBehaviour
         switch (colour)         
         {
             case(0):
-                anim.GetComponent<Animator>().runtimeAnimatorController = animations[animatium].red
+                anim.GetComponent<Animator>().runtimeAnimatorController = animations[animationIndex].red
                     ; 
                 break;
             case (1):
-                anim.GetComponent<Animator>().runtimeAnimatorController = animations[animatium].yellow
+                anim.GetComponent<Animator>().runtimeAnimatorController = animations[animationIndex].yellow
                     ;
                 break;
             case (2):
-                anim.GetComponent<Animator>().runtimeAnimatorController = animations[animatium].blue
+                anim.GetComponent<Animator>().runtimeAnimatorController = animations[animationIndex].blue
                     ;
                 break;
             case (3):
-                anim.GetComponent<Animator>().runtimeAnimatorController = animations[animatium].pink
+                anim.GetComponent<Animator>().runtimeAnimatorController = animations[animationIndex].pink
                     ;
                 break;
             default:
@@ -121,6 +121,6 @@ public class PlayerSelection : MonoBehaviour
     public void Save()           // Guardar PlayerPref  ITS IMPORTANT.
     {
         PlayerPrefs.SetInt(PlayerPrefColor, colour);
-        PlayerPrefs.SetInt(PlayerPrefAnimation, animatium);
+        PlayerPrefs.SetInt(PlayerPrefAnimation, animationIndex);
     }
 }
